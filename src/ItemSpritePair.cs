@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ItemSpritePair
+{
+    public string itemName;
+    public Sprite itemSprite;
+}

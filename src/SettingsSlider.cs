@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+
+[RequireComponent(typeof(Slider))]
+public class SettingsSlider : MonoBehaviour
+{
+    public TMP_InputField inputField;
+    private Slider slider;
+
+    private void Start()
+    {
+        slider = GetComponent<Slider>();
+    }
+
+    public void Sync()
+    {
+        slider.value = float.Parse(inputField.text);
+    }
+}
