@@ -1,0 +1,6 @@
+public enum NPCState
+{
+    Default,
+    InTask,
+    Free
+}
