@@ -103,6 +103,7 @@ public static class Program
             {
                 TMP_Text text when text.text.Length > 0 => $"{b.name}: \"{text.text}\"",
                 Image image when image.sprite != null => $"[{b.name}: {image.sprite.name}]",
+                TMP_InputField field when field.text.Length > 0 => $"{b.name}: \"{field.text}\"",
                 RawImage raw when raw.texture != null => $"[{b.name}: {raw.texture.name}]",
                 _ => null,
             })

@@ -2,8 +2,11 @@
 // their serialized fields set by name as Unity's loader sets them. Art is a blank, named placeholder.
 using System;
 using System.Reflection;
+using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -13,11 +16,90 @@ public static partial class Scenes
     {
         if (registered) return;
         registered = true;
-        SceneManager.AddToBuild("Menu", () => { });
-        SceneManager.AddToBuild("Loading", () => { });
+        SceneManager.AddToBuild("Menu", Menu);
+        SceneManager.AddToBuild("Loading", Loading);
         SceneManager.AddToBuild("Office", () => { });
         SceneManager.AddToBuild("BossCutscene", () => { });
-        SceneManager.AddToBuild("Credits", () => { });
+        SceneManager.AddToBuild("Credits", Credits);
+    }
+
+    static void Menu()
+    {
+        Transform mainView = Obj("MainView", null, new Vector3(0, 1, -4)).transform;
+        Transform settingsView = Obj("SettingsView", null, new Vector3(20, 1, -4)).transform;
+        Obj("Main Camera", null, mainView.position, typeof(Camera));
+        GameObject fade = Obj("Fade", null, Vector3.zero, typeof(RectTransform), typeof(Image), typeof(TransitionToBlack));
+        fade.isPrefab = true;
+        Set(fade.GetComponent<TransitionToBlack>(), "Duration", 1f);
+        var menu = Obj("Menu", null, Vector3.zero, typeof(Menu)).GetComponent<Menu>();
+        Set(menu, "mainMenu", mainView, "settingsMenu", settingsView, "fadeToBlackPrefab", fade.GetComponent<TransitionToBlack>(),
+            "settingsSound", Clip("Click", 0.5f), "applySettingsSound", Clip("Apply", 0.5f));
+        Music("MenuMusic", 120);
+
+        var canvas = Obj("SettingsCanvas", null, new Vector3(20, 1, 0), typeof(RectTransform), typeof(Canvas)).transform;
+        Slider SettingSlider(string name, float min, float max)
+        {
+            var slider = Obj(name, canvas, Vector3.zero, typeof(RectTransform), typeof(Slider), typeof(SettingsSlider)).GetComponent<Slider>();
+            var field = Obj(name + "Field", canvas, Vector3.zero, typeof(RectTransform), typeof(TMP_InputField), typeof(SettingsSliderInputField)).GetComponent<TMP_InputField>();
+            (slider.minValue, slider.maxValue) = (min, max);
+            slider.GetComponent<SettingsSlider>().inputField = field;
+            field.GetComponent<SettingsSliderInputField>().slider = slider;
+            slider.onValueChanged.AddListener(_ => field.GetComponent<SettingsSliderInputField>().Sync());
+            field.onEndEdit.AddListener(_ => slider.GetComponent<SettingsSlider>().Sync());
+            return slider;
+        }
+        var sliders = new[] { SettingSlider("MouseSensitivity", 1, 100), SettingSlider("MainVolume", 0, 1), SettingSlider("MusicVolume", 0, 1) };
+        var settings = new GameObject("SettingsMenu").AddComponent<SettingsMenu>();
+        (settings.mouseSensitivity, settings.mainVolume, settings.musicVolume) = (sliders[0], sliders[1], sliders[2]);
+
+        void Button(string name, Vector3 position, params Action[] calls)
+        {
+            GameObject button = Obj(name, null, position, typeof(BoxCollider), typeof(TextMeshPro), typeof(MenuButton));
+            button.GetComponent<BoxCollider>().size = new Vector3(2, 0.4f, 0.1f);
+            button.GetComponent<TextMeshPro>().text = name;
+            button.GetComponent<MenuButton>().onClick = new UnityEvent();
+            foreach (Action call in calls) button.GetComponent<MenuButton>().onClick.AddListener(call);
+        }
+        Button("Play", new Vector3(0, 1.6f, 0), menu.Play);
+        Button("Settings", new Vector3(0, 1, 0), menu.GoToSettingsMenu, menu.PlaySettingsSound);
+        Button("Quit", new Vector3(0, 0.4f, 0), menu.Quit);
+        Button("Apply", new Vector3(20, 1.6f, 0), settings.Apply, menu.PlayApplySettingsSound);
+        Button("Reset", new Vector3(20, 1, 0), settings.ResetSettings);
+        Button("Back", new Vector3(20, 0.4f, 0), menu.ReturnToMainMenu, menu.PlaySettingsSound);
+    }
+
+    static void Loading()
+    {
+        Obj("Main Camera", null, Vector3.zero, typeof(Camera));
+        var loading = Obj("LoadingScreen", null, Vector3.zero, typeof(RectTransform), typeof(Canvas), typeof(LoadingScreen)).GetComponent<LoadingScreen>();
+        loading.progressBar = Obj("ProgressBar", loading.transform, Vector3.zero, typeof(RectTransform), typeof(Slider)).GetComponent<Slider>();
+        loading.percentage = Text("Percentage", loading.transform, "");
+    }
+
+    static void Credits()
+    {
+        Obj("Main Camera", null, Vector3.zero, typeof(Camera));
+        var credits = Obj("Credits", null, Vector3.zero, typeof(RectTransform), typeof(Canvas), typeof(Credits)).GetComponent<Credits>();
+        credits.creditsObj = Text("CreditsText", credits.transform, "Program: a game made by its team. Thanks for playing!").GetComponent<RectTransform>();
+        credits.creditsObj.sizeDelta = new Vector2(0, 800);
+        credits.endTimeMargin = 1;
+        credits.music = Music("CreditsMusic", 6);
+    }
+
+    static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
+
+    static AudioSource Music(string name, float seconds)
+    {
+        var music = Obj(name, null, Vector3.zero, typeof(AudioSource), typeof(MusicVolumeManager)).GetComponent<AudioSource>();
+        music.clip = Clip(name, seconds);
+        return music;
+    }
+
+    static TextMeshProUGUI Text(string name, Transform parent, string text)
+    {
+        var ui = Obj(name, parent, Vector3.zero, typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        ui.text = text;
+        return ui;
     }
 
     static GameObject Obj(string name, Transform parent, Vector3 position, params Type[] components)

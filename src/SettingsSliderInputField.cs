@@ -8,7 +8,7 @@ public class SettingsSliderInputField : MonoBehaviour
     public Slider slider;
     private TMP_InputField inputField;
 
-    private void Start()
+    private void Awake()
     {
         inputField = GetComponent<TMP_InputField>();
 

@@ -42,7 +42,7 @@ namespace UnityEngine
 
         public GameObject(string name = "GameObject", params Type[] components) : this(name, false)
         {
-            transform = (Transform)AddComponent(components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
+            AddComponent(components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
             foreach (Type type in components)
                 if (type != typeof(RectTransform)) AddComponent(type);
         }
@@ -67,10 +67,11 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in required.types)
-                    if (!t.IsAbstract && GetComponent(t) is null) AddComponent(t);
+                foreach (Type requiredType in required.types)
+                    if (!requiredType.IsAbstract && GetComponent(requiredType) is null) AddComponent(requiredType);
             var component = (Component)Activator.CreateInstance(type);
             component.gameObject = this;
+            if (component is Transform t) transform = t;
             components.Add(component);
             EngineLoop.components.Add(component);
             if (EngineLoop.deferred == 0 && InLoop && activeInHierarchy) EngineLoop.Wake(component);

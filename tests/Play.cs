@@ -1,0 +1,24 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Plays a scene of the example's build list through the stand-in's input, as a user types it.
+static class Play
+{
+    public static void Scene(int index, params (string key, float value)[] prefs)
+    {
+        PlayerPrefs.DeleteAll();
+        foreach ((string key, float value) in prefs) PlayerPrefs.SetFloat(key, value);
+        Program.Start(index);
+    }
+
+    public static void Do(params string[] lines)
+    {
+        foreach (string line in lines) Program.Do(line);
+    }
+
+    public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
+    public static string SceneName => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+}
