@@ -29,12 +29,13 @@ public static class Program
         }
     }
 
-    /// <summary>Loads a scene of the build list and runs the frame that builds it.</summary>
+    /// <summary>Loads a scene of the build list, then runs the frame that builds it and its first frame.</summary>
     public static void Start(int sceneIndex)
     {
         Scenes.Register();
         Time.timeScale = 1;
         SceneManager.LoadScene(sceneIndex);
+        EngineLoop.Step();
         EngineLoop.Step();
     }
 
@@ -58,18 +59,18 @@ public static class Program
                 return;
             case "hold":
                 InputSystem.actions.FindAction(words[1]).Press(words.Length > 3 ? new Vector2(Number(2), Number(3)) : null);
-                break;
+                return;
             case "release":
                 InputSystem.actions.FindAction(words[1]).Release();
-                break;
+                return;
             case "click":
                 Click(GameObject.Find(words[1]), words.Length > 2 && words[2] == "right");
-                break;
+                return;
             case "set":
                 GameObject target = GameObject.Find(words[1]);
                 if (target.TryGetComponent(out Slider slider)) slider.value = Number(2);
                 else if (target.TryGetComponent(out TMP_InputField field)) { field.text = words[2]; field.onEndEdit.Invoke(field.text); }
-                break;
+                return;
             default:
                 Console.WriteLine("Unknown command: " + words[0]);
                 return;
@@ -86,6 +87,7 @@ public static class Program
             Mouse.current.position.value = new Vector2(point.x, point.y);
             EngineLoop.Step();
             (right ? Mouse.current.rightButton : Mouse.current.leftButton).Press();
+            EngineLoop.Step();
             return;
         }
         var data = new PointerEventData { button = right ? PointerEventData.InputButton.Right : PointerEventData.InputButton.Left };

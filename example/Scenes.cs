@@ -18,7 +18,7 @@ public static partial class Scenes
         registered = true;
         SceneManager.AddToBuild("Menu", Menu);
         SceneManager.AddToBuild("Loading", Loading);
-        SceneManager.AddToBuild("Office", () => { });
+        SceneManager.AddToBuild("Office", Office);
         SceneManager.AddToBuild("BossCutscene", () => { });
         SceneManager.AddToBuild("Credits", Credits);
     }

@@ -64,10 +64,7 @@ public class MiniTask_Manager : MonoBehaviour
         {
             GameObject taskObjects = Instantiate(taskPrefab);
             taskObjects.transform.SetParent(taskParent, false);
-            if (!currentTaskAndTheirObjects.ContainsKey(activeTask[i]))
-            {
-                currentTaskAndTheirObjects.Add(activeTask[i], taskObjects);
-            }
+            currentTaskAndTheirObjects[activeTask[i]] = taskObjects;
             taskObjects.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -(i * spacing));
             TextMeshProUGUI[] texts = taskObjects.GetComponentsInChildren<TextMeshProUGUI>();
             if (texts.Length >= 2)

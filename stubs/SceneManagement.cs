@@ -22,8 +22,8 @@ namespace UnityEngine.SceneManagement
         public static void AddToBuild(string name, Action build) => buildList.Add((name, build));
 
         public static Scene GetActiveScene() => activeScene;
-        public static void LoadScene(int sceneBuildIndex) => next = sceneBuildIndex;
-        public static void LoadScene(string sceneName) => next = buildList.FindIndex(s => s.name == sceneName);
+        public static void LoadScene(int sceneBuildIndex) => (next, loading) = (sceneBuildIndex, null);
+        public static void LoadScene(string sceneName) => LoadScene(buildList.FindIndex(s => s.name == sceneName));
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => loading = new AsyncOperation { sceneIndex = sceneBuildIndex };
 
         internal static void EndOfFrame()
@@ -36,7 +36,6 @@ namespace UnityEngine.SceneManagement
             if (next < 0) return;
             int index = next;
             next = -1;
-            loading = null;
             activeScene = new Scene { buildIndex = index, name = buildList[index].name };
             EngineLoop.Build(buildList[index].build);
         }

@@ -78,7 +78,7 @@ public class MenuTests
     public void LoadingShowsProgressThenLoadsTheOffice()
     {
         Play.Scene(1);
-        Play.Do("wait 0.04");
+        Play.Do("wait 0.02");
         Assert.InRange(Play.Find<Slider>("ProgressBar").value, 0.3f, 0.4f);
         Assert.StartsWith("33.3", Play.Find<TextMeshProUGUI>("Percentage").text);
         Play.Do("wait 0.1");

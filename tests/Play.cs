@@ -18,6 +18,9 @@ static class Play
         foreach (string line in lines) Program.Do(line);
     }
 
+    // Strafes along the row of stations: one station every 3 m, one second each.
+    public static void Walk(int stations) => Do($"hold Move {System.Math.Sign(stations)} 0", $"wait {System.Math.Abs(stations)}", "release Move");
+
     public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
     public static string SceneName => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
