@@ -24,6 +24,20 @@ public static partial class Scenes
         return Obj(name, parent, Vector3.zero, types.ToArray());
     }
 
+    static Stationary Stationary(Type type, string name, float station, NPCBase target)
+    {
+        var stationary = (Stationary)Box(name, station, 1.6f, new Vector3(0.8f, 0.8f, 0.8f), typeof(MeshRenderer), type).GetComponent(type);
+        (stationary.objectName, stationary.targetNPC) = (name, target);
+        return stationary;
+    }
+
+    static Door Door(string name, float station, string doorType)
+    {
+        var door = Box(name, station, 1, new Vector3(1, 2, 0.1f), typeof(Door)).GetComponent<Door>();
+        (door.objectName, door.doorType) = (name, doorType);
+        return door;
+    }
+
     static Sprite Art(string name) => new Sprite { name = name };
 
     static Image Picture(string name, Transform parent, string sprite)
@@ -60,7 +74,7 @@ public static partial class Scenes
         distorter.bgms = new AudioSource[4];
         for (int i = 0; i < 4; i++)
         {
-            distorter.bgms[i] = Music("Bgm" + i, 180);
+            distorter.bgms[i] = Music("Bgm" + i, 180, false);
             distorter.bgms[i].volume = i == 0 ? 1 : 0;
         }
         (distorter.endIntensityFILMGR, distorter.endSaturationCOLADJ, distorter.endDistancePANINI, distorter.endIntensityABER, distorter.endIntensityLENS) = (1, -100, 1, 1, -0.6f);
@@ -149,12 +163,15 @@ public static partial class Scenes
             (task.diaStringTrue, task.diaStringFalse) = ($"The {item}! Thank you!", "That's not what I need.");
             (task.sadSprite, task.happySprite) = (Art(name + "Sad"), Art(name + "Happy"));
             tasks.miniTasks.Add(task);
-            AudioSource music = Music(name + "Music", 180);
+            AudioSource music = Music(name + "Music", 180, false);
             music.volume = 0;
             audio.npcMusics.Add(music);
             return npc;
         }
-        Item("Coffee", 1);
+        Items coffee = Item("Coffee", 1);
+        var liquid = coffee.gameObject.AddComponent<LiquidSim>();
+        Set(liquid, "planeCenter", Obj("LiquidPlane", coffee.transform, Vector3.zero).transform, "liquidMaterial", new Material(null) { name = "Liquid" },
+            "liquidContainer", coffee.GetComponent<MeshRenderer>());
         Coworker<Courtney>("Courtney", 2, "Coffee", "Bring me a coffee", "Courtney has her coffee");
         Item("Stapler", 3);
         var simon = Coworker<Simon>("Simon", 4, "Stapler", "Find my stapler", "Simon has his stapler");
@@ -163,11 +180,44 @@ public static partial class Scenes
         var gary = Coworker<Gary>("Gary", 6, "Paper", "Put paper in the printer", "The printer has paper");
         (gary.itemToGive, gary.itemSprite, gary.item) = ("Badge", Art("Badge"), Item("Badge", 6, false).gameObject);
         tasks.miniTasks[^1].falseObject = "Coffee";
-        Coworker<Henry>("Henry", 8, null, "Pick up the three pieces of trash", "The floor is clean").totalTrashCount = 3;
-        Coworker<Sarah>("Sarah", 12, "USB", "Plug the USB stick into my computer", "Sarah's computer has the USB");
-        Coworker<NPCBase>("Logan", 15, "Badge", "Swipe the badge at my laptop", "Logan's laptop is unlocked");
+        Stationary(typeof(Stationary), "Printer", 7, gary);
+        var henry = Coworker<Henry>("Henry", 8, null, "Pick up the three pieces of trash", "The floor is clean");
+        henry.totalTrashCount = 3;
+        for (int i = 1; i <= 3; i++)
+        {
+            var trash = Box("Trash" + i, 8 + i, 1.6f, new Vector3(0.3f, 0.3f, 0.3f), typeof(TrashPickup)).GetComponent<TrashPickup>();
+            (trash.objectName, trash.henryNpc) = ("Trash", henry);
+        }
+        var sarah = Coworker<Sarah>("Sarah", 12, "USB", "Plug the USB stick into my computer", "Sarah's computer has the USB");
+        sarah.computerStationary = Stationary(typeof(SarahStationary), "Computer", 13, sarah);
+        Stationary(typeof(SarahStationary), "tower", 14, sarah);
+        Stationary(typeof(ComputerTask), "Laptop", 16, Coworker<NPCBase>("Logan", 15, "Badge", "Swipe the badge at my laptop", "Logan's laptop is unlocked"));
 
-        var info = Obj("InfoCanvas", null, new Vector3(60, 3, 2), typeof(RectTransform), typeof(Canvas), typeof(InfoCanvas)).GetComponent<InfoCanvas>();
+        // The storeroom: its light switch beside the locked door, the USB stick inside, 3 m further in.
+        var lightSwitch = (LightSwitch)Stationary(typeof(LightSwitch), "Light switch", 17, null);
+        lightSwitch.roomLight = Obj("StoreroomLight", null, new Vector3(54, 3, 5), typeof(Light)).GetComponent<Light>();
+        lightSwitch.usbObject = Item("USB", 18).gameObject;
+        lightSwitch.usbObject.transform.position = new Vector3(54, 1.6f, 5);
+        Door("Storeroom", 18, "locked").keyName = "Key";
+        Door("Door", 19, "");
+        var office = Box("Logan's office", 20, 1, new Vector3(1, 2, 0.1f), typeof(OpenableDoor)).GetComponent<OpenableDoor>();
+        office.isOfficeRoom = true;
+        Obj("LoganOfficeDoor", office.transform, Vector3.zero, typeof(MeshRenderer));
+        Door("Boss door", 21, "boss");
+
+        var vfx = Obj("VFXManager", null, Vector3.zero, typeof(VFXManager)).GetComponent<VFXManager>();
+        ParticleSystem Effect(string name, float duration)
+        {
+            GameObject effect = Obj(name, null, Vector3.zero, typeof(ParticleSystem));
+            effect.isPrefab = true;
+            ParticleSystem.MainModule main = effect.GetComponent<ParticleSystem>().main;
+            main.duration = duration;
+            return effect.GetComponent<ParticleSystem>();
+        }
+        Set(vfx, "smokePrefab", Effect("Smoke", 10), "sparksPrefab", Effect("Sparks", 2), "electricityPrefab", Effect("Electricity", 5),
+            "smokeSound", Clip("SmokeSound", 3), "sparksSound", Clip("SparksSound", 1), "electricitySound", Clip("ElectricitySound", 2));
+
+        var info = Obj("InfoCanvas", null, new Vector3(63, 3, 2), typeof(RectTransform), typeof(Canvas), typeof(InfoCanvas)).GetComponent<InfoCanvas>();
         info.itemName = Text("InfoCanvasText", info.transform, "The boss");
     }
 }

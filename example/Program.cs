@@ -103,9 +103,9 @@ public static class Program
             .Where(b => b.enabled && b.gameObject.activeInHierarchy)
             .Select(b => b switch
             {
-                TMP_Text text when text.text.Length > 0 => $"{b.name}: \"{text.text}\"",
+                TMP_Text text when !string.IsNullOrEmpty(text.text) => $"{b.name}: \"{text.text}\"",
                 Image image when image.sprite != null => $"[{b.name}: {image.sprite.name}]",
-                TMP_InputField field when field.text.Length > 0 => $"{b.name}: \"{field.text}\"",
+                TMP_InputField field when !string.IsNullOrEmpty(field.text) => $"{b.name}: \"{field.text}\"",
                 RawImage raw when raw.texture != null => $"[{b.name}: {raw.texture.name}]",
                 _ => null,
             })

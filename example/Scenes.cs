@@ -88,9 +88,9 @@ public static partial class Scenes
 
     static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
 
-    static AudioSource Music(string name, float seconds)
+    static AudioSource Music(string name, float seconds, bool savedVolume = true)
     {
-        var music = Obj(name, null, Vector3.zero, typeof(AudioSource), typeof(MusicVolumeManager)).GetComponent<AudioSource>();
+        var music = Obj(name, null, Vector3.zero, savedVolume ? new[] { typeof(AudioSource), typeof(MusicVolumeManager) } : new[] { typeof(AudioSource) }).GetComponent<AudioSource>();
         music.clip = Clip(name, seconds);
         return music;
     }

@@ -21,6 +21,11 @@ static class Play
     // Strafes along the row of stations: one station every 3 m, one second each.
     public static void Walk(int stations) => Do($"hold Move {System.Math.Sign(stations)} 0", $"wait {System.Math.Abs(stations)}", "release Move");
 
+    // Opens the inventory, equips the item in the slot, and shuts the inventory again.
+    public static void Equip(int slot) => Do("press inventory", "wait 0.5", $"click Item{slot}", "press inventory", "wait 0.5");
+
+    public static string Dialogue => Find<TMPro.TextMeshProUGUI>("DialogueText").text;
+
     public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 
     public static string SceneName => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
