@@ -19,7 +19,7 @@ public static partial class Scenes
         SceneManager.AddToBuild("Menu", Menu);
         SceneManager.AddToBuild("Loading", Loading);
         SceneManager.AddToBuild("Office", Office);
-        SceneManager.AddToBuild("BossCutscene", () => { });
+        SceneManager.AddToBuild("BossCutscene", BossCutscene);
         SceneManager.AddToBuild("Credits", Credits);
     }
 
@@ -74,6 +74,26 @@ public static partial class Scenes
         var loading = Obj("LoadingScreen", null, Vector3.zero, typeof(RectTransform), typeof(Canvas), typeof(LoadingScreen)).GetComponent<LoadingScreen>();
         loading.progressBar = Obj("ProgressBar", loading.transform, Vector3.zero, typeof(RectTransform), typeof(Slider)).GetComponent<Slider>();
         loading.percentage = Text("Percentage", loading.transform, "");
+    }
+
+    static void BossCutscene()
+    {
+        var camera = Obj("Main Camera", null, new Vector3(0, 1.6f, -10), typeof(Camera)).GetComponent<Camera>();
+        var cutscene = Obj("CutsceneController", null, Vector3.zero, typeof(CutsceneController)).GetComponent<CutsceneController>();
+        (cutscene.mainCamera, cutscene.cameraTargetPosition, cutscene.dialogueInterval) = (camera, Obj("CameraTarget", null, new Vector3(0, 1.6f, -4)).transform, 1.2f);
+        foreach ((string speaker, string text) in new[] { ("Simon", "We did all our tasks."), ("Gary", "And now we quit!"), ("Sarah", "Wait... who is that?") })
+            cutscene.dialogueSequence.Add(new CutsceneController.DialogueLine { speaker = speaker, text = text });
+
+        var dialogue = Obj("DialogueManager", null, Vector3.zero, typeof(DialogueManager)).GetComponent<DialogueManager>();
+        dialogue.dialoguePanel = Obj("DialoguePanel", null, Vector3.zero, typeof(RectTransform), typeof(Image));
+        dialogue.profilePicture = Obj("Portrait", dialogue.dialoguePanel.transform, Vector3.zero, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        dialogue.NPC_name = Text("SpeakerName", dialogue.dialoguePanel.transform, "");
+        dialogue.dialogueText = Text("DialogueText", dialogue.dialoguePanel.transform, "");
+        dialogue.dialoguePanel.SetActive(false);
+
+        var pan = Obj("CutsceneManager", null, Vector3.zero, typeof(CutsceneManager)).GetComponent<CutsceneManager>();
+        (pan.curCamera, pan.camStartPos, pan.phase1Speed, pan.phase2Speed, pan.pause1Time, pan.pause2Time, pan.endPosX1, pan.endPosX2) =
+            (Obj("PanCamera", null, Vector3.zero).transform, new Vector3(10, 2, -6), 2, 2, 1, 1, 6, 2);
     }
 
     static void Credits()
