@@ -38,6 +38,16 @@ public static partial class Scenes
         return door;
     }
 
+    static void Dialogue(Transform canvas)
+    {
+        var dialogue = Obj("DialogueManager", null, Vector3.zero, typeof(DialogueManager)).GetComponent<DialogueManager>();
+        dialogue.dialoguePanel = Ui("DialoguePanel", canvas, typeof(Image));
+        dialogue.profilePicture = Picture("Portrait", dialogue.dialoguePanel.transform, null);
+        dialogue.NPC_name = Text("SpeakerName", dialogue.dialoguePanel.transform, "");
+        dialogue.dialogueText = Text("DialogueText", dialogue.dialoguePanel.transform, "");
+        dialogue.dialoguePanel.SetActive(false);
+    }
+
     static Sprite Art(string name) => new Sprite { name = name };
 
     static Image Picture(string name, Transform parent, string sprite)
@@ -108,12 +118,7 @@ public static partial class Scenes
         Set(tasks, "taskPrefab", taskPrefab, "taskParent", Ui("TaskList", notePad.transform).transform, "notePadButton", notePadButton,
             "NotePadTrasnform", notePad.transform, "targetPosition", Ui("NotePadOpen", hud).transform, "maxTaskCount", 6, "spacing", 60, "openingSpeed", 4);
 
-        var dialogue = Obj("DialogueManager", null, Vector3.zero, typeof(DialogueManager)).GetComponent<DialogueManager>();
-        dialogue.dialoguePanel = Ui("DialoguePanel", hud, typeof(Image));
-        dialogue.profilePicture = Picture("Portrait", dialogue.dialoguePanel.transform, null);
-        dialogue.NPC_name = Text("SpeakerName", dialogue.dialoguePanel.transform, "");
-        dialogue.dialogueText = Text("DialogueText", dialogue.dialoguePanel.transform, "");
-        dialogue.dialoguePanel.SetActive(false);
+        Dialogue(hud);
 
         var audio = Obj("AudioManager", null, Vector3.zero, typeof(AudioManager)).GetComponent<AudioManager>();
         audio.npcMusics = new List<AudioSource>();

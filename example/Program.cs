@@ -86,7 +86,7 @@ public static class Program
             Vector3 point = Camera.main.WorldToScreenPoint(target.transform.position);
             Mouse.current.position.value = new Vector2(point.x, point.y);
             EngineLoop.Step();
-            (right ? Mouse.current.rightButton : Mouse.current.leftButton).Press();
+            Mouse.current.leftButton.Press();
             EngineLoop.Step();
             return;
         }

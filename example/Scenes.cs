@@ -84,12 +84,7 @@ public static partial class Scenes
         foreach ((string speaker, string text) in new[] { ("Simon", "We did all our tasks."), ("Gary", "And now we quit!"), ("Sarah", "Wait... who is that?") })
             cutscene.dialogueSequence.Add(new CutsceneController.DialogueLine { speaker = speaker, text = text });
 
-        var dialogue = Obj("DialogueManager", null, Vector3.zero, typeof(DialogueManager)).GetComponent<DialogueManager>();
-        dialogue.dialoguePanel = Obj("DialoguePanel", null, Vector3.zero, typeof(RectTransform), typeof(Image));
-        dialogue.profilePicture = Obj("Portrait", dialogue.dialoguePanel.transform, Vector3.zero, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-        dialogue.NPC_name = Text("SpeakerName", dialogue.dialoguePanel.transform, "");
-        dialogue.dialogueText = Text("DialogueText", dialogue.dialoguePanel.transform, "");
-        dialogue.dialoguePanel.SetActive(false);
+        Dialogue(Ui("Canvas", null, typeof(Canvas)).transform);
 
         var pan = Obj("CutsceneManager", null, Vector3.zero, typeof(CutsceneManager)).GetComponent<CutsceneManager>();
         (pan.curCamera, pan.camStartPos, pan.phase1Speed, pan.phase2Speed, pan.pause1Time, pan.pause2Time, pan.endPosX1, pan.endPosX2) =

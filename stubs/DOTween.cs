@@ -6,7 +6,7 @@ using UnityEngine;
 namespace DG.Tweening
 {
     public enum Ease { Linear, OutSine }
-    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum RotateMode { LocalAxisAdd }
 
     public class Tween
     {
@@ -43,12 +43,11 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tween DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        // Turns by endValue about the local axes, as RotateMode.LocalAxisAdd does (the mode the scripts use).
+        public static Tween DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             Quaternion start = target.localRotation;
-            return Tween.Start(duration, t => target.localRotation = mode == RotateMode.LocalAxisAdd
-                ? start * Quaternion.Euler(endValue * t)
-                : Quaternion.Lerp(start, Quaternion.Euler(endValue), t));
+            return Tween.Start(duration, t => target.localRotation = start * Quaternion.Euler(endValue * t));
         }
     }
 

@@ -86,6 +86,6 @@ namespace UnityEngine.InputSystem
     {
         public static Mouse current { get; } = new Mouse();
         public Vector2Control position = new Vector2Control { value = new Vector2(Screen.width / 2, Screen.height / 2) };
-        public ButtonControl leftButton = new ButtonControl(), rightButton = new ButtonControl();
+        public ButtonControl leftButton = new ButtonControl();
     }
 }

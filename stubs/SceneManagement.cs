@@ -31,7 +31,7 @@ namespace UnityEngine.SceneManagement
             if (loading != null)
             {
                 if (loading.progress >= 0.9f) { next = loading.sceneIndex; loading.isDone = true; loading = null; }
-                else loading.progress = Mathf.Min(0.9f, loading.progress + 0.3f);
+                else loading.progress = MathF.Min(0.9f, loading.progress + 0.3f);
             }
             if (next < 0) return;
             int index = next;
