@@ -66,9 +66,6 @@ public static partial class Scenes
         Transform hud = Ui("HUD", null, typeof(Canvas)).transform;
 
         // Managers, before the coworkers that ask them for their tasks.
-        GameObject fade = Ui("Fade", null, typeof(Image), typeof(TransitionToBlack));
-        fade.isPrefab = true;
-        Set(fade.GetComponent<TransitionToBlack>(), "Duration", 1f);
         var startFade = Ui("StartFade", hud, typeof(Image), typeof(TransitionToBlack)).GetComponent<TransitionToBlack>();
         Set(startFade, "Duration", 1f, "isStartTransition", true);
 
@@ -94,7 +91,7 @@ public static partial class Scenes
         rewindDisplay.enabled = false;
         Image rewindIcon = Picture("RewindIcon", hud, "RewindIcon");
         rewindIcon.gameObject.SetActive(false);
-        Set(rewinder, "transitionToBlack", fade.GetComponent<TransitionToBlack>(), "targetCamera", camera, "rewindDisplay", rewindDisplay, "blinkingIcon", rewindIcon);
+        Set(rewinder, "transitionToBlack", FadePrefab(), "targetCamera", camera, "rewindDisplay", rewindDisplay, "blinkingIcon", rewindIcon);
 
         var endOfTime = Obj("EndOfTime", null, Vector3.zero, typeof(EndOfTime)).GetComponent<EndOfTime>();
         endOfTime.panel = Ui("EndOfTimePanel", hud, typeof(Image));

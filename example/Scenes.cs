@@ -28,11 +28,8 @@ public static partial class Scenes
         Transform mainView = Obj("MainView", null, new Vector3(0, 1, -4)).transform;
         Transform settingsView = Obj("SettingsView", null, new Vector3(20, 1, -4)).transform;
         Obj("Main Camera", null, mainView.position, typeof(Camera));
-        GameObject fade = Obj("Fade", null, Vector3.zero, typeof(RectTransform), typeof(Image), typeof(TransitionToBlack));
-        fade.isPrefab = true;
-        Set(fade.GetComponent<TransitionToBlack>(), "Duration", 1f);
         var menu = Obj("Menu", null, Vector3.zero, typeof(Menu)).GetComponent<Menu>();
-        Set(menu, "mainMenu", mainView, "settingsMenu", settingsView, "fadeToBlackPrefab", fade.GetComponent<TransitionToBlack>(),
+        Set(menu, "mainMenu", mainView, "settingsMenu", settingsView, "fadeToBlackPrefab", FadePrefab(),
             "settingsSound", Clip("Click", 0.5f), "applySettingsSound", Clip("Apply", 0.5f));
         Music("MenuMusic", 120);
 
@@ -99,6 +96,14 @@ public static partial class Scenes
         credits.creditsObj.sizeDelta = new Vector2(0, 800);
         credits.endTimeMargin = 1;
         credits.music = Music("CreditsMusic", 6);
+    }
+
+    // The fade to black that Menu and Rewinder instantiate: a prefab of about a second.
+    static TransitionToBlack FadePrefab()
+    {
+        GameObject fade = Obj("Fade", null, Vector3.zero, typeof(RectTransform), typeof(Image), typeof(TransitionToBlack));
+        fade.isPrefab = true;
+        return Set(fade.GetComponent<TransitionToBlack>(), "Duration", 1f);
     }
 
     static AudioClip Clip(string name, float seconds) => AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
