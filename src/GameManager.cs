@@ -51,6 +51,7 @@ public class GameManager : MonoBehaviour
     {
         npcsFreed = 0;
         playingGame = true;
+        timeRemaining = roundTimeInSeconds;
     }
 
     public void FreeNPC()

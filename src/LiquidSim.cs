@@ -36,6 +36,7 @@ public class LiquidSim : MonoBehaviour {
 
     void Update() {
         float dt = Time.deltaTime;
+        if (dt == 0) return;
 
         angularVel += ComputeExternalAccelerationEffect(GetAcceleration(dt)) * dt;
         angularVel += GetTorqueToEquilibrium(planeNormal, dt);

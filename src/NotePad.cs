@@ -72,8 +72,8 @@ public class MiniTask_Manager : MonoBehaviour
                 texts[0].text = activeTask[i].taskName;
                 texts[1].text = activeTask[i].taskDescription;
             }
-            checkMaxActiveTaskCount();
         }
+        checkMaxActiveTaskCount();
     }
     public void AddTask(MiniTask_SO task)
     {

@@ -17,6 +17,7 @@ public class OpenableDoor : Interactables
     }
     public override void Interact(string heldItemId)
     {
+        if (isOfficeRoom || isBossesDoor) return;
         doorObject.transform.DORotate(Vector3.down* 90, 1.0f, RotateMode.LocalAxisAdd).SetEase(Ease.OutSine);
         GetComponent<BoxCollider>().enabled = false;
     }

@@ -15,6 +15,6 @@ public class SettingsSlider : MonoBehaviour
 
     public void Sync()
     {
-        slider.value = float.Parse(inputField.text);
+        if (float.TryParse(inputField.text, out float value)) slider.value = value;
     }
 }

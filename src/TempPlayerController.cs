@@ -66,10 +66,10 @@ public class TempPlayerController : MonoBehaviour {
 
     void FixedUpdate() {
         Vector3 move3D = new Vector3(moveInput.x, 0, moveInput.y).normalized;
-        Vector3 worldMove = transform.TransformDirection(move3D);
+        Vector3 worldMove = transform.TransformDirection(move3D) * speed * sprintFactor;
 
         worldMove.y = rb.linearVelocity.y;
-        rb.linearVelocity = worldMove * speed * sprintFactor;
+        rb.linearVelocity = worldMove;
     }
 
     void Update() {

@@ -36,6 +36,8 @@ public class LoopTests
 
         Play.Do("wait 5");
         Assert.Equal(0f, Time.timeScale);
+        Assert.StartsWith("02:5", Timer);
+        Assert.Equal(1f, Play.Find<MeshRenderer>("Coffee").material.GetVector("_ABCD_Plane").y, 3);
         Assert.NotNull(GameObject.Find("RewindIcon"));
         Assert.StartsWith("Capture", Play.Find<RawImage>("RewindDisplay").texture.name);
 

@@ -180,7 +180,8 @@ public class OfficeTaskTests
         Play.Walk(1);
         Assert.Equal("locked", Play.Find<OpenableDoor>("Logan's office").objectName);
         Play.Do("press Interact", "wait 1");
-        Assert.Equal(90f, Quaternion.Angle(Quaternion.identity, GameObject.Find("LoganOfficeDoor").transform.localRotation), 0);
+        Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, GameObject.Find("LoganOfficeDoor").transform.localRotation), 0);
+        Assert.True(Play.Find<BoxCollider>("Logan's office").enabled);
 
         Play.Walk(1);
         for (int i = 0; i < 5; i++) GameManager.Instance.FreeNPC();

@@ -20,6 +20,10 @@ public class OfficeTests
         Play.Do("hold Sprint", "hold Move 0 1", "wait 1", "release Move", "release Sprint");
         Assert.Equal(6f, Vector3.Distance(new Vector3(3, 1.01f, 0), Player.position), 2);
 
+        Player.GetComponent<Rigidbody>().linearVelocity = Vector3.down;
+        Play.Do("wait 0.05");
+        Assert.Equal(-1f, Player.GetComponent<Rigidbody>().linearVelocity.y);
+
         Player.position = new Vector3(0, -5, 0);
         Play.Do("wait 0.02");
         Assert.Equal(1.01f, Player.position.y, 3);
@@ -143,6 +147,11 @@ public class OfficeTests
 
         Play.Do("click NotePad", "wait 0.5");
         Assert.Equal(shut, GameObject.Find("NotePadPanel").transform.position);
+
+        MiniTask_Manager.Instance.maxTaskCount = 2;
+        for (int i = 0; i < 3; i++)
+            Play.Do("hold Move 1 0", "wait 2", "release Move", "press Interact");
+        Assert.Equal(new[] { "Simon", "Henry" }, Object.FindObjectsOfType<TextMeshProUGUI>().Where(t => t.name == "TaskName").Select(t => t.text));
     }
 
     [Fact]
