@@ -150,7 +150,10 @@ public class OfficeTests
 
         MiniTask_Manager.Instance.maxTaskCount = 2;
         for (int i = 0; i < 3; i++)
-            Play.Do("hold Move 1 0", "wait 2", "release Move", "press Interact");
+        {
+            Play.Walk(2);
+            Play.Do("press Interact");
+        }
         Assert.Equal(new[] { "Simon", "Henry" }, Object.FindObjectsOfType<TextMeshProUGUI>().Where(t => t.name == "TaskName").Select(t => t.text));
     }
 
