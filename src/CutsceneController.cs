@@ -39,7 +39,7 @@ public class CutsceneController : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         // Stepwise zoom into character
-        yield return StartCoroutine(CameraZoomTo(cameraTargetPosition, 1.2f, 3)); // 3 steps
+        yield return StartCoroutine(CameraZoomTo(cameraTargetPosition, zoomDuration, 3)); // 3 steps
 
         // Dialogue Flow (start playing dialogues after the first zoom)
         StartCoroutine(PlayDialogues());

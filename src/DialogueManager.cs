@@ -30,7 +30,7 @@ public class DialogueManager : MonoBehaviour
         dialoguePanel.SetActive(true);
         NPC_name.text = npcName;
         MiniTask_SO miniTask = GameManager.Instance.GetTask(npcName);
-        profilePicture.sprite = GameManager.Instance.GetTask(npcName).isTaskFinished ? miniTask.happySprite : miniTask.sadSprite;
+        profilePicture.sprite = miniTask.isTaskFinished ? miniTask.happySprite : miniTask.sadSprite;
         dialogueText.text = text;
         currentSpeaker = speaker;
 

@@ -156,7 +156,7 @@ public class InventoryFolder : MonoBehaviour
 
             if (inventory[i] != null)
             {
-                inventoryItems[i].GetComponent<ItemDragAndDrop>().UnequipItem();
+                inventoryItems[i].UnequipItem();
             }
 
         }
