@@ -110,16 +110,16 @@ public class GameManager : MonoBehaviour
                 endOfTime.startText();
             }
 
-            int currentRound = distorter.currentDistortion;
-            if (timeRemaining < roundTimeInSeconds * 3f / 4 && currentRound < 1)
+            int currentDistortion = distorter.currentDistortion;
+            if (timeRemaining < roundTimeInSeconds * 3f / 4 && currentDistortion < 1)
             {
                 distorter.Distort(1);
             }
-            else if (timeRemaining < roundTimeInSeconds / 2 && currentRound < 2)
+            else if (timeRemaining < roundTimeInSeconds / 2 && currentDistortion < 2)
             {
                 distorter.Distort(2);
             }
-            else if (timeRemaining < roundTimeInSeconds / 4 && currentRound < 3)
+            else if (timeRemaining < roundTimeInSeconds / 4 && currentDistortion < 3)
             {
                 distorter.Distort(3);
             }

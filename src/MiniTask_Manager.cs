@@ -56,17 +56,17 @@ public class MiniTask_Manager : MonoBehaviour
   
     private void CreateTaskObjects()
     {
-        foreach (Transform childs in taskParent.transform)
+        foreach (Transform child in taskParent.transform)
         {
-            Destroy(childs.gameObject);
+            Destroy(child.gameObject);
         }
         for (int i = 0; i < maxTaskCount && i < activeTask.Count; i++)
         {
-            GameObject taskObjects = Instantiate(taskPrefab);
-            taskObjects.transform.SetParent(taskParent, false);
-            currentTaskAndTheirObjects[activeTask[i]] = taskObjects;
-            taskObjects.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -(i * spacing));
-            TextMeshProUGUI[] texts = taskObjects.GetComponentsInChildren<TextMeshProUGUI>();
+            GameObject taskObject = Instantiate(taskPrefab);
+            taskObject.transform.SetParent(taskParent, false);
+            currentTaskAndTheirObjects[activeTask[i]] = taskObject;
+            taskObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -(i * spacing));
+            TextMeshProUGUI[] texts = taskObject.GetComponentsInChildren<TextMeshProUGUI>();
             if (texts.Length >= 2)
             {
                 texts[0].text = activeTask[i].taskName;
@@ -98,7 +98,7 @@ public class MiniTask_Manager : MonoBehaviour
         if (activeTask.Contains(task))
         {
             activeTask.Remove(task);
-            currentTaskAndTheirObjects.Remove((MiniTask_SO)task);
+            currentTaskAndTheirObjects.Remove(task);
         }
         CreateTaskObjects(); }
     private void CheckInventory()
@@ -107,16 +107,14 @@ public class MiniTask_Manager : MonoBehaviour
         {
             return;
         }
-        foreach (var tasks in currentTaskAndTheirObjects.Keys)
+        foreach (var task in currentTaskAndTheirObjects.Keys)
         {
-            var taskObjects = tasks.taskObject;
-
             foreach (var item in playersInventory)
             {
-                if (item.name == taskObjects)
+                if (item.name == task.taskObject)
                 {
-                    Debug.Log("Task item found in inventory: " + tasks.taskName);
-                    finishTask(tasks); 
+                    Debug.Log("Task item found in inventory: " + task.taskName);
+                    finishTask(task); 
 
                 }
             }
